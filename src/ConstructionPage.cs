@@ -68,7 +68,7 @@ public class ConstructionPage : MonoBehaviourContext
 	public Property<int> InstantDiamondProperty{ get { return _privateInstantDiamondProperty;} }
 	public int InstantDiamond{ get { return InstantDiamondProperty.GetValue(); } set { InstantDiamondProperty.SetValue(value); } }
 	
-	private readonly Collection<ConstructionDisplayAttrItemContext> _privateDisplayAttr;
+	private readonly Collection<ConstructionDisplayAttrItemContext> _privateDisplayAttr = new Collection<ConstructionDisplayAttrItemContext>();
 	public Collection<ConstructionDisplayAttrItemContext> DisplayAttr { get{ return _privateDisplayAttr;} }
 
 	private readonly Property<string> _privateWorkshopIconNameProperty = new Property<string>();
@@ -86,7 +86,7 @@ public class ConstructionPage : MonoBehaviourContext
 	private readonly Collection<UnitItemModel> _privateTrainedUnitTable = new Collection<UnitItemModel> { MaxHasCount = 4 };
 	public Collection<UnitItemModel> TrainedUnitTable { get{ return _privateTrainedUnitTable;} }
 	
-	private readonly Collection<UnlockUnitContext> _privateUnlockItemTable;
+	private readonly Collection<UnlockUnitContext> _privateUnlockItemTable = new Collection<UnlockUnitContext>();
 	public Collection<UnlockUnitContext> UnlockItemTable { get{ return _privateUnlockItemTable;} }
 
 	private readonly Property<string> _privateGridTitleProperty = new Property<string>();

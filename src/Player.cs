@@ -10,7 +10,7 @@ using EZData;
 public class Player : Context {
     public const string DEFAULT_NAME = "Guest";
 
-    private readonly Property<int> _privateFiguresIdProperty;
+    private readonly Property<int> _privateFiguresIdProperty = new Property<int>();
 
     public Property<int> FiguresIdProperty {
         get { return _privateFiguresIdProperty; }
@@ -21,7 +21,7 @@ public class Player : Context {
         set { FiguresIdProperty.SetValue (value); }
     }
 
-    private readonly Property<Country> _privateCountryProperty;
+    private readonly Property<Country> _privateCountryProperty = new Property<Country>();
 
     public Property<Country> CountryProperty {
         get { return _privateCountryProperty; }
@@ -39,7 +39,7 @@ public class Player : Context {
         }
     }
 
-    private readonly Property<string> _privateCountryTextProperty;
+    private readonly Property<string> _privateCountryTextProperty = new Property<string>();
 
     public Property<string> CountryTextProperty {
         get { return _privateCountryTextProperty; }
@@ -63,7 +63,7 @@ public class Player : Context {
         }
     }
 
-    private readonly Property<string> _privateUserIdProperty;
+    private readonly Property<string> _privateUserIdProperty = new Property<string>();
 
     public Property<string> UserIdProperty {
         get { return _privateUserIdProperty; }
@@ -97,7 +97,7 @@ public class Player : Context {
         }
     }
 
-    private readonly Property<string> _privateFacebookStateTextProperty;
+    private readonly Property<string> _privateFacebookStateTextProperty = new Property<string>();
 
     public Property<string> FacebookStateTextProperty {
         get { return _privateFacebookStateTextProperty; }
@@ -109,7 +109,7 @@ public class Player : Context {
     }      
 
 
-    private readonly Property<bool> _privateFacebookColorVisibleProperty;
+    private readonly Property<bool> _privateFacebookColorVisibleProperty = new Property<bool>();
 
     public Property<bool> FacebookColorVisibleProperty {
         get { return _privateFacebookColorVisibleProperty; }
@@ -120,7 +120,7 @@ public class Player : Context {
         set { FacebookColorVisibleProperty.SetValue (value); }
     }    
 
-    private readonly Property<string> _privateUserAliasProperty;
+    private readonly Property<string> _privateUserAliasProperty = new Property<string>();
 
     public Property<string> UserAliasProperty {
         get { return _privateUserAliasProperty; }
@@ -136,7 +136,7 @@ public class Player : Context {
         set { UserAliasProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateGamePlayTimeProperty;
+    private readonly Property<int> _privateGamePlayTimeProperty = new Property<int>();
 
     public Property<int> GamePlayTimeProperty {
         get { return _privateGamePlayTimeProperty; }
@@ -147,7 +147,7 @@ public class Player : Context {
         set { GamePlayTimeProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateLevelProperty;
+    private readonly Property<int> _privateLevelProperty = new Property<int>();
 
     public Property<int> LevelProperty {
         get { return _privateLevelProperty; }
@@ -171,7 +171,7 @@ public class Player : Context {
 
     public bool ADShow { get; set;  }
 
-    private readonly Property<int> _privateTotalGameTimesProperty;
+    private readonly Property<int> _privateTotalGameTimesProperty = new Property<int>();
 
     public Property<int> TotalGameTimesProperty {
         get { return _privateTotalGameTimesProperty; }
@@ -182,7 +182,7 @@ public class Player : Context {
         set { TotalGameTimesProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateTotalOnlineProperty;
+    private readonly Property<int> _privateTotalOnlineProperty = new Property<int>();
 
     public Property<int> TotalOnlineProperty {
         get { return _privateTotalOnlineProperty; }
@@ -193,7 +193,7 @@ public class Player : Context {
         set { TotalOnlineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateWinOnlineProperty;
+    private readonly Property<int> _privateWinOnlineProperty = new Property<int>();
 
     public Property<int> WinOnlineProperty {
         get { return _privateWinOnlineProperty; }
@@ -204,7 +204,7 @@ public class Player : Context {
         set { WinOnlineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateLoseOnlineProperty;
+    private readonly Property<int> _privateLoseOnlineProperty = new Property<int>();
 
     public Property<int> LoseOnlineProperty {
         get { return _privateLoseOnlineProperty; }
@@ -215,7 +215,7 @@ public class Player : Context {
         set { LoseOnlineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateTotalOfflineProperty;
+    private readonly Property<int> _privateTotalOfflineProperty = new Property<int>();
 
     public Property<int> TotalOfflineProperty {
         get { return _privateTotalOfflineProperty; }
@@ -226,7 +226,7 @@ public class Player : Context {
         set { TotalOfflineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateWinOfflineProperty;
+    private readonly Property<int> _privateWinOfflineProperty = new Property<int>();
 
     public Property<int> WinOfflineProperty {
         get { return _privateWinOfflineProperty; }
@@ -237,7 +237,7 @@ public class Player : Context {
         set { WinOfflineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateLoseOfflineProperty;
+    private readonly Property<int> _privateLoseOfflineProperty = new Property<int>();
 
     public Property<int> LoseOfflineProperty {
         get { return _privateLoseOfflineProperty; }
@@ -248,7 +248,7 @@ public class Player : Context {
         set { LoseOfflineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateKillOnlineProperty;
+    private readonly Property<int> _privateKillOnlineProperty = new Property<int>();
 
     public Property<int> KillOnlineProperty {
         get { return _privateKillOnlineProperty; }
@@ -259,7 +259,7 @@ public class Player : Context {
         set { KillOnlineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateDeathOnlineProperty;
+    private readonly Property<int> _privateDeathOnlineProperty = new Property<int>();
 
     public Property<int> DeathOnlineProperty {
         get { return _privateDeathOnlineProperty; }
@@ -270,7 +270,7 @@ public class Player : Context {
         set { DeathOnlineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateKillSoldierOnlineProperty;
+    private readonly Property<int> _privateKillSoldierOnlineProperty = new Property<int>();
 
     public Property<int> KillSoldierOnlineProperty {
         get { return _privateKillSoldierOnlineProperty; }
@@ -281,7 +281,7 @@ public class Player : Context {
         set { KillSoldierOnlineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateKillTankOnlineProperty;
+    private readonly Property<int> _privateKillTankOnlineProperty = new Property<int>();
 
     public Property<int> KillTankOnlineProperty {
         get { return _privateKillTankOnlineProperty; }
@@ -292,7 +292,7 @@ public class Player : Context {
         set { KillTankOnlineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateKillStrongholdOnlineProperty;
+    private readonly Property<int> _privateKillStrongholdOnlineProperty = new Property<int>();
 
     public Property<int> KillStrongholdOnlineProperty {
         get { return _privateKillStrongholdOnlineProperty; }
@@ -303,7 +303,7 @@ public class Player : Context {
         set { KillStrongholdOnlineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateMaxOwnerIronBaseProperty;
+    private readonly Property<int> _privateMaxOwnerIronBaseProperty = new Property<int>();
 
     public Property<int> MaxOwnerIronBaseProperty {
         get { return _privateMaxOwnerIronBaseProperty; }
@@ -314,7 +314,7 @@ public class Player : Context {
         set { MaxOwnerIronBaseProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateMaxOwnerGoldBaseProperty;
+    private readonly Property<int> _privateMaxOwnerGoldBaseProperty = new Property<int>();
 
     public Property<int> MaxOwnerGoldBaseProperty {
         get { return _privateMaxOwnerGoldBaseProperty; }
@@ -325,7 +325,7 @@ public class Player : Context {
         set { MaxOwnerGoldBaseProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateKillOfflineProperty;
+    private readonly Property<int> _privateKillOfflineProperty = new Property<int>();
 
     public Property<int> KillOfflineProperty {
         get { return _privateKillOfflineProperty; }
@@ -336,7 +336,7 @@ public class Player : Context {
         set { KillOfflineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateDeathOfflineProperty;
+    private readonly Property<int> _privateDeathOfflineProperty = new Property<int>();
 
     public Property<int> DeathOfflineProperty {
         get { return _privateDeathOfflineProperty; }
@@ -347,7 +347,7 @@ public class Player : Context {
         set { DeathOfflineProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateGoldProperty;
+    private readonly Property<int> _privateGoldProperty = new Property<int>();
 
     public Property<int> GoldProperty {
         get { return _privateGoldProperty; }
@@ -358,7 +358,7 @@ public class Player : Context {
         set { GoldProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateSilverProperty;
+    private readonly Property<int> _privateSilverProperty = new Property<int>();
 
     public Property<int> SilverProperty {
         get { return _privateSilverProperty; }
@@ -380,7 +380,7 @@ public class Player : Context {
         }
     }
 
-    private readonly Property<float> _privateSilverStorageProgressProperty;
+    private readonly Property<float> _privateSilverStorageProgressProperty = new Property<float>();
 
     public Property<float> SilverStorageProgressProperty {
         get { return _privateSilverStorageProgressProperty; }
@@ -395,7 +395,7 @@ public class Player : Context {
         }
     }
 
-    private readonly Property<int> _privateIronProperty;
+    private readonly Property<int> _privateIronProperty = new Property<int>();
 
     public Property<int> IronProperty {
         get { return _privateIronProperty; }
@@ -414,7 +414,7 @@ public class Player : Context {
         }
     }
 
-    private readonly Property<float> _privateIronStorageProgressProperty;
+    private readonly Property<float> _privateIronStorageProgressProperty = new Property<float>();
 
     public Property<float> IronStorageProgressProperty {
         get { return _privateIronStorageProgressProperty; }
@@ -429,7 +429,7 @@ public class Player : Context {
         }
     }
 
-    private readonly Property<int> _privateExpProperty;
+    private readonly Property<int> _privateExpProperty = new Property<int>();
 
     public Property<int> ExpProperty {
         get { return _privateExpProperty; }
@@ -455,7 +455,7 @@ public class Player : Context {
         }
     }
 
-    private readonly Property<int> _privateExpNumeratorProperty;
+    private readonly Property<int> _privateExpNumeratorProperty = new Property<int>();
 
     public Property<int> ExpNumeratorProperty {
         get { return _privateExpNumeratorProperty; }
@@ -466,7 +466,7 @@ public class Player : Context {
         set { ExpNumeratorProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateExpDenominatorProperty;
+    private readonly Property<int> _privateExpDenominatorProperty = new Property<int>();
 
     public Property<int> ExpDenominatorProperty {
         get { return _privateExpDenominatorProperty; }
@@ -477,7 +477,7 @@ public class Player : Context {
         set { ExpDenominatorProperty.SetValue (value); }
     }
 
-    private readonly Property<float> _privateLevelProgressProperty;
+    private readonly Property<float> _privateLevelProgressProperty = new Property<float>();
 
     public Property<float> LevelProgressProperty {
         get { return _privateLevelProgressProperty; }
@@ -488,7 +488,7 @@ public class Player : Context {
         set { LevelProgressProperty.SetValue (value); }
     }
 
-    private readonly Property<string> _privateLevelProgressTextProperty;
+    private readonly Property<string> _privateLevelProgressTextProperty = new Property<string>();
 
     public Property<string> LevelProgressTextProperty {
         get { return _privateLevelProgressTextProperty; }
@@ -499,7 +499,7 @@ public class Player : Context {
         set { LevelProgressTextProperty.SetValue (value); }
     }
 
-    private readonly Property<int> _privateRankCreditProperty;
+    private readonly Property<int> _privateRankCreditProperty = new Property<int>();
 
     public Property<int> RankCreditProperty {
         get { return _privateRankCreditProperty; }
@@ -514,7 +514,7 @@ public class Player : Context {
         }
     }
 
-    private readonly Property<string> _privateMedalNameProperty;
+    private readonly Property<string> _privateMedalNameProperty = new Property<string>();
 
     public Property<string> MedalNameProperty {
         get { return _privateMedalNameProperty; }
@@ -525,7 +525,7 @@ public class Player : Context {
         set { MedalNameProperty.SetValue (value); }
     }
 
-    private readonly Property<string> _privateGooglePlayKeyProperty;
+    private readonly Property<string> _privateGooglePlayKeyProperty = new Property<string>();
 
     public Property<string> GooglePlayKeyProperty {
         get { return _privateGooglePlayKeyProperty; }
@@ -569,12 +569,14 @@ public class Player : Context {
     static Player _inst = null;
 
     /// <summary>
-    /// Lazily created singleton built with new rather than attached to a scene object.
+    /// Lazily created singleton built with new rather than attached to a scene object, so Unity
+    /// never calls its Awake: it is called here once.
     /// </summary>
     public static Player Instance {
         get {
             if (_inst == null) {
                 _inst = new Player ();
+                _inst.Awake ();
             }
             return _inst;
         }

@@ -1,0 +1,12 @@
+/// <summary>
+/// Keeps the push units of the login answer.
+/// </summary>
+public class PushUnitManager : Singleton<PushUnitManager>
+{
+	public string PushUnitData { get; private set; }
+
+	public void Init(string data)
+	{
+		PushUnitData = data;
+	}
+}

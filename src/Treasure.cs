@@ -1,0 +1,8 @@
+/// <summary>
+/// The resources the headquarter stores.
+/// </summary>
+public enum Treasure
+{
+	Gold,
+	Iron
+}
