@@ -139,9 +139,10 @@ public abstract class Workshop
 	{
 		foreach (WorkshopType type in Enum.GetValues<WorkshopType>())
 		{
-			if (GetWorkShopInst(type).CurState == State.Upgrade)
+			Workshop workshop = GetWorkShopInst(type);
+			if (workshop.CurState == State.Upgrade)
 			{
-				return GetWorkShopInst(type);
+				return workshop;
 			}
 		}
 		return null;
