@@ -41,7 +41,8 @@ public abstract class Workshop
 
 	public bool CouldUpgrade()
 	{
-		Price price = new Price { silver = StageData.upgradeNeedGold, iron = StageData.upgradeNeedIron };
+		WorkshopStageData data = StageData;
+		Price price = new Price { silver = data.upgradeNeedGold, iron = data.upgradeNeedIron };
 		return Player.Instance.CanBuy(price);
 	}
 
