@@ -822,11 +822,10 @@ public class ConstructionPage : MonoBehaviourContext
 		Workshop wsUpgrading = Workshop.FindUpgradingWorkshop();
 		if (wsUpgrading != null)
 		{
-			// Despite the name, this value is the diamond price, compared against Player.Gold.
-			int needGold = wsUpgrading.GetFinishWaitNeedDiamond();
-			if (Player.Instance.Gold >= needGold)
+			int needDiamond = wsUpgrading.GetFinishWaitNeedDiamond();
+			if (Player.Instance.Gold >= needDiamond)
 			{
-				Player.Instance.Gold -= needGold;
+				Player.Instance.Gold -= needDiamond;
 				wsUpgrading.FinishWait();
 			}
 		}
