@@ -14,8 +14,7 @@ public class ScoutButton : MonoBehaviour
             return;
         MonoSingleton<CollectionManager>.inst.UpdateCollectState();
         
-        CityType ct = CityType.Null;
-        ct = MonoSingleton<CityManager>.inst.CurrentCityType(missionId);
+        CityType ct = MonoSingleton<CityManager>.inst.CurrentCityType(missionId);
         MonoSingleton<CityManager>.inst.currentMissionId = missionId;
         
         if (ct == CityType.Boss || ct == CityType.IronMine || ct == CityType.Enemy ||
