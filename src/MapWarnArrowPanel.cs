@@ -30,8 +30,7 @@ public class MapWarnArrowPanel : MonoBehaviour
                 var address = prefix + child.gameObject.name;
                 Debug.LogWarning(address);
                 var obj = GameObject.Find(address);
-                var t = obj.transform;
-                child.parent = t;
+                child.parent = obj.transform;
             }
             Debug.LogWarning("DispatchChildren Success!");
             // The panel is destroyed only after every child has moved.
